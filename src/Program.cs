@@ -66,10 +66,12 @@ public class Program
 
             // The filter string comes from native code and must follow the "description|pattern"
             // format.
-            var dlg = new OpenFileDialog {Filter = filter};
-            if(dlg.ShowDialog() == DialogResult.OK)
+            using(var dlg = new OpenFileDialog {Filter = filter})
             {
-                result = dlg.FileName;
+                if(dlg.ShowDialog() == DialogResult.OK)
+                {
+                    result = dlg.FileName;
+                }
             }
 
             return result;
